@@ -33,11 +33,11 @@ public class BlueLaserController : MonoBehaviour {
 		//store the number of duration
 		if(gameController.name.Equals("GameController"))
 		{
-			duration = gameController.GetComponent<GameController>().duration;
+			duration = (float)gameController.GetComponent<GameController>().duration;
 		}
 		else
 		{
-			duration = gameController.GetComponent<TutorialController>().duration;
+			duration = (float)gameController.GetComponent<TutorialController>().duration;
 		}
 
 	}

@@ -59,7 +59,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 	{
 		while (true) {
 			// Only growing or full-size targets take taps, and only while the game is in play.
-			if (state < 2 && GameStateHandler.state == GameStateHandler.GameState.play) {
+			if (state < 2 && GameStateHandler.state == GameStateHandler.State.resume) {
 				CheckOnTouch ();
 			}
 			yield return new WaitForSeconds (0.01f);

@@ -42,7 +42,7 @@ public class PopUpBlueController : MonoBehaviour
 	{
 		while (true) {
 			// Growing or full-size targets only; once fading or destroyed, taps are ignored.
-			if (state < 2 && GameStateHandler.state == GameStateHandler.GameState.play) {
+			if (state < 2 && GameStateHandler.state == GameStateHandler.State.resume) {
 				CheckOnTouch ();
 			}
 			yield return new WaitForSeconds (0.01f);

@@ -67,7 +67,7 @@ public class PopUpLongController : MonoBehaviour
 
     void Update()
     {
-        if (GameStateHandler.state == GameStateHandler.PLAYING)
+        if (GameStateHandler.state == GameStateHandler.State.resume)
         {
             switch (state)
             {
@@ -236,7 +236,7 @@ public class PopUpLongController : MonoBehaviour
 		bool isActivated = false;
 
 		while (true){
-			if (GameStateHandler.state == GameStateHandler.PLAYING){
+			if (GameStateHandler.state == GameStateHandler.State.resume){
 				// During the grow-in any finger on the note is reported as invalid, so other input
 				// handling ignores it.
 				if (state == 0){

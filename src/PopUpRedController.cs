@@ -45,7 +45,7 @@ public class PopUpRedController : MonoBehaviour
     {
         while (true)
         {
-            if (state < 2 && GameStateHandler.state == GameStateHandler.PLAYING)
+            if (state < 2 && GameStateHandler.state == GameStateHandler.State.resume)
             {
                 CheckOnTouch();
             }

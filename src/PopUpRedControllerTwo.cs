@@ -54,7 +54,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
     {
         while (true)
         {
-            if (state < 2 && GameStateHandler.state == GameStateHandler.PLAYING)
+            if (state < 2 && GameStateHandler.state == GameStateHandler.State.resume)
             {
                 CheckOnTouch();
             }

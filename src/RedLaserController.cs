@@ -29,9 +29,9 @@ public class RedLaserController : MonoBehaviour {
 		// The object must carry GameController when named "GameController", and TutorialController
 		// otherwise. Its duration sets every fade length here.
 		if (gameController.name.Equals("GameController")) {
-			duration = gameController.GetComponent<GameController> ().duration;
+			duration = (float)gameController.GetComponent<GameController> ().duration;
 		} else {
-			duration = gameController.GetComponent<TutorialController> ().duration;
+			duration = (float)gameController.GetComponent<TutorialController> ().duration;
 		}
 
 	}

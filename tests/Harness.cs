@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the example's scenes from the first one, replaying input lines, as the start command does.</summary>
+public static class Play
+{
+    public static string NewData(bool tutorialPassed = false)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "rhythm-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        if (tutorialPassed) File.Create(Path.Combine(dir, "tutorialpassed.dat")).Close();
+        return dir;
+    }
+
+    /// <summary>A fresh world on DATA; returns every output line.</summary>
+    public static List<string> Run(string data, params string[] lines)
+    {
+        Engine.Reset();
+        Application.persistentDataPath = data;
+        Scenes.Register();
+        var output = new List<string>();
+        Engine.Output = output.Add;
+        Runner.Run(lines);
+        return output;
+    }
+
+    /// <summary>Steps frames until the unscaled clock reaches the time.</summary>
+    public static void Until(float seconds)
+    {
+        while (Time.realtimeSinceStartup < seconds - 1e-4f) Engine.Step();
+    }
+
+    public static GameObject Obj(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
+    public static T Get<T>(string name) => Obj(name).GetComponent<T>();
+
+    /// <summary>The time at which the line ending with the text was printed.</summary>
+    public static float At(List<string> output, string text)
+    {
+        string line = output.First(l => l.EndsWith(" " + text));
+        return float.Parse(line.Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
+    }
+}
