@@ -27,8 +27,29 @@ public static class Play
         Scenes.Register();
         var output = new List<string>();
         Engine.Output = output.Add;
-        Runner.Run(lines);
+        if (lines.Length > 0) Runner.Run(lines);
         return output;
+    }
+
+    /// <summary>A fresh world on DATA that begins with the named scene, as a load from another scene would, and has run its first frame.</summary>
+    public static List<string> Scene(string data, string name)
+    {
+        var output = Run(data);
+        Application.LoadLevel(name);
+        Engine.Step();
+        Engine.Step();
+        return output;
+    }
+
+    /// <summary>Records saved through the game's own SaveDataController, as the results screen saves them.</summary>
+    public static string Saved(params SaveDataModel[] records)
+    {
+        string data = NewData(tutorialPassed: true);
+        Engine.Reset();
+        Application.persistentDataPath = data;
+        var controller = new GameObject("SaveData").AddComponent<SaveDataController>();
+        foreach (SaveDataModel record in records) controller.Save(record);
+        return data;
     }
 
     /// <summary>Steps frames until the unscaled clock reaches the time.</summary>
