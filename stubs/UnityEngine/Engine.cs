@@ -145,14 +145,14 @@ namespace UnityEngine
             if (!b.destroyed && b.gameObject.activeInHierarchy) Send(b, "OnEnable");
         }
 
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, AnyInstance | BindingFlags.DeclaredOnly);
-                if (m != null) return m;
-            }
-            return null;
+            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+                found = t.GetMethod(name, AnyInstance | BindingFlags.DeclaredOnly);
+            return methods[(type, name)] = found;
         }
 
         static void Send(Behaviour b, string message, params object[] args)
