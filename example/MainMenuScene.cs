@@ -23,9 +23,7 @@ public static partial class Scenes
 
     static void MainMenu()
     {
-        GameObject cam = Obj("Main Camera", z: -10f);
-        cam.tag = "MainCamera";
-        Add<Camera>(cam);
+        MainCamera();
         Add<SaveDataController>(Obj("SaveData"));
 
         GameObject controller = Obj("GameController");

@@ -5,9 +5,7 @@ public static partial class Scenes
 {
     static void Rank()
     {
-        GameObject cam = Obj("Main Camera", z: -10f);
-        cam.tag = "MainCamera";
-        Add<Camera>(cam);
+        MainCamera();
         Add<SaveDataController>(Obj("SaveData"));
 
         GameObject canvas = UI("Canvas");

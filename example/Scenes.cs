@@ -34,6 +34,15 @@ public static partial class Scenes
         return c;
     }
 
+    /// <summary>The camera of a flat scene, tagged MainCamera, at y = 0 facing the scene.</summary>
+    static GameObject MainCamera()
+    {
+        GameObject cam = Obj("Main Camera", z: -10f);
+        cam.tag = "MainCamera";
+        Add<Camera>(cam);
+        return cam;
+    }
+
     /// <summary>A UI object: its transform is a RectTransform.</summary>
     static GameObject UI(string name, GameObject parent = null, bool active = true)
     {
@@ -70,14 +79,12 @@ public static partial class Scenes
     static void Splash()
     {
         Add<TransitionToTitle>(Obj("SplashController"));
-        Add<Camera>(Obj("Main Camera", z: -10f)).gameObject.tag = "MainCamera";
+        MainCamera();
     }
 
     static void Title()
     {
-        GameObject cam = Obj("Main Camera", z: -10f);
-        cam.tag = "MainCamera";
-        Add<Camera>(cam);
+        GameObject cam = MainCamera();
         GameObject particles = Obj("Particle System", cam);
         Add<ParticleSystem>(particles);
         Add<LoadLevel>(cam, l => l.particleSystem = particles);
