@@ -4,7 +4,7 @@ using UI = UnityEngine.UI;
 
 /// <summary>
 /// Owns the pause state that GameController reads each tick; the state is static so it is reset in
-/// Start on every scene load.
+/// Start on every game scene load, and on quitting to the menu.
 /// </summary>
 public class GameStateHandler : MonoBehaviour {
 
@@ -73,6 +73,8 @@ public class GameStateHandler : MonoBehaviour {
 		while (Time.realtimeSinceStartup < start+delay) {
 			yield return null;
 		}
+		// The tutorial's notes read the state too and have no handler to reset it.
+		state = State.resume;
 		Application.LoadLevel("MainMenu");
 		yield return null;
 	}

@@ -23,6 +23,8 @@ public static class Play
     public static List<string> Run(string data, params string[] lines)
     {
         Engine.Reset();
+        // A fresh start: the scripts' statics as a new process has them.
+        GameStateHandler.state = GameStateHandler.State.resume;
         Application.persistentDataPath = data;
         Scenes.Register();
         var output = new List<string>();

@@ -103,5 +103,6 @@ public class PauseTests
         Click("QuitBtn", 1f);
         Click("ResumeBtn", 2f);
         Assert.Equal("MainMenu", Engine.SceneName);
+        Assert.Equal(GameStateHandler.State.resume, GameStateHandler.state);
     }
 }
