@@ -192,7 +192,7 @@ namespace UnityEngine
 
         static readonly List<Action> frameActions = new List<Action>();
 
-        /// <summary>Runs the action at the start of the next frame, as the event system would.</summary>
+        /// <summary>Runs the action in the next frame before the scripts' Update, as the event system would.</summary>
         public static void Do(Action action) => frameActions.Add(action);
 
         public static float FrameTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
@@ -203,9 +203,6 @@ namespace UnityEngine
             FrameCount++;
             Time.Advance(FrameTime);
             Input.BeginFrame();
-            foreach (Action action in frameActions.ToList()) action();
-            frameActions.Clear();
-
             MovePhysics();
 
             foreach (Behaviour b in ActiveBehaviours().Where(b => !b.started))
@@ -214,6 +211,8 @@ namespace UnityEngine
                 b.started = true;
                 Send(b, "Start");
             }
+            foreach (Action action in frameActions.ToList()) action();
+            frameActions.Clear();
             foreach (Behaviour b in ActiveBehaviours())
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
 
