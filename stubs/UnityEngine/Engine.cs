@@ -178,10 +178,7 @@ namespace UnityEngine
 
         internal static void Advance(Coroutine c)
         {
-            bool more;
-            try { more = c.routine.MoveNext(); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-            if (!more || c.stopped)
+            if (!c.routine.MoveNext() || c.stopped)
             {
                 c.stopped = true;
                 c.owner.coroutines.Remove(c);
@@ -315,8 +312,10 @@ namespace UnityEngine
             map[source] = copy;
             foreach (Component c in source.components)
             {
-                Component cc = c is Transform ? (c.GetType() == typeof(Transform) ? copy.transform : copy.AddComponent(c.GetType())) : null;
-                if (cc == null)
+                // Scripts are added without their Awake; it comes once the fields are copied.
+                Component cc;
+                if (c is Transform) cc = c.GetType() == typeof(Transform) ? copy.transform : copy.AddComponent(c.GetType());
+                else
                 {
                     cc = (Component)Activator.CreateInstance(c.GetType(), true);
                     cc.gameObject = copy;
