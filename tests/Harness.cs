@@ -60,6 +60,13 @@ public static class Play
         while (Time.realtimeSinceStartup < seconds - 1e-4f) Engine.Step();
     }
 
+    /// <summary>Clicks the button in the next frame, then runs that many seconds more.</summary>
+    public static void Click(string name, float seconds)
+    {
+        Engine.Do(() => Engine.Click(name));
+        Until(Time.realtimeSinceStartup + seconds);
+    }
+
     public static GameObject Obj(string name) => Engine.Objects.FirstOrDefault(g => g.name == name);
     public static T Get<T>(string name) => Obj(name).GetComponent<T>();
 

@@ -5,12 +5,6 @@ using Xunit;
 
 public class PauseTests
 {
-    static void Click(string name, float seconds)
-    {
-        Engine.Do(() => Engine.Click(name));
-        Play.Until(Time.realtimeSinceStartup + seconds);
-    }
-
     static string Message() => string.Join("|", new[] { "PauseTitle", "ResumeBtnLabel", "QuitBtnLabel", "RetryBtnLabel" }
         .Select(n => Play.Obj(n).activeInHierarchy ? Play.Get<Text>(n).text : "-"));
 
@@ -19,7 +13,7 @@ public class PauseTests
     {
         var output = Play.Scene(Play.NewData(), "Glourious_morning_normal");
         Play.Until(3.2f);
-        Click("PauseBtn", 1f);
+        Play.Click("PauseBtn", 1f);
         return output;
     }
 
@@ -65,7 +59,7 @@ public class PauseTests
         Paused();
         Play.Until(8f);
         int notes = Engine.Objects.Count(g => g.name.StartsWith("popUp"));
-        Click("ResumeBtn", 1f);
+        Play.Click("ResumeBtn", 1f);
         Assert.False(Play.Obj("PauseMessage").activeSelf);
         Assert.Equal("Ready", Play.Get<GUIText>("ReadyGo(Clone)").text);
         Assert.Equal(0f, Time.timeScale);
@@ -80,12 +74,12 @@ public class PauseTests
     public void RetryAsksFirstThenReloadsTheChart()
     {
         var output = Paused();
-        Click("RetryBtn", 1f);
+        Play.Click("RetryBtn", 1f);
         Assert.Equal("Are you sure you want to retry?|OK|Cancel|-", Message());
-        Click("QuitBtn", 1f);
+        Play.Click("QuitBtn", 1f);
         Assert.Equal("Paused|Resume|Quit|Retry", Message());
-        Click("RetryBtn", 1f);
-        Click("ResumeBtn", 2f);
+        Play.Click("RetryBtn", 1f);
+        Play.Click("ResumeBtn", 2f);
         Assert.Equal(2, output.Count(l => l.EndsWith("load Glourious_morning_normal")));
         Engine.Step();
         Assert.Contains("000000", Engine.Drawn);
@@ -96,12 +90,12 @@ public class PauseTests
     public void QuitAsksFirstThenLoadsTheMenu()
     {
         var output = Paused();
-        Click("QuitBtn", 1f);
+        Play.Click("QuitBtn", 1f);
         Assert.Equal("Are you sure you want to quit?|OK|Cancel|-", Message());
-        Click("QuitBtn", 1f);
+        Play.Click("QuitBtn", 1f);
         Assert.Equal("Paused|Resume|Quit|Retry", Message());
-        Click("QuitBtn", 1f);
-        Click("ResumeBtn", 2f);
+        Play.Click("QuitBtn", 1f);
+        Play.Click("ResumeBtn", 2f);
         Assert.Equal("MainMenu", Engine.SceneName);
         Assert.Equal(GameStateHandler.State.resume, GameStateHandler.state);
     }

@@ -20,12 +20,6 @@ public class RankTests
 
     static string Text(string name) => Play.Get<Text>(name).text;
 
-    static void Click(string name, float seconds)
-    {
-        Engine.Do(() => Engine.Click(name));
-        Play.Until(Time.realtimeSinceStartup + seconds);
-    }
-
     [Fact]
     public void ThePlayIsRankedScoreFirstThenComboThenTheLetter()
     {
@@ -55,7 +49,7 @@ public class RankTests
         var output = Play.Scene(data, "MainMenu");
         Engine.Do(() => Engine.Press("SongBtn"));
         Play.Until(1f);
-        Click("StartBtn", 2f);
+        Play.Click("StartBtn", 2f);
         float start = Play.At(output, "load Glourious_morning_normal") + 1f / 60f - 2f / 60f;
         GameTests.Tap(0f, 0f, start + GameTests.Beat(0));
         GameTests.Tap(0f, 3f, start + GameTests.Beat(0.468));
@@ -68,7 +62,7 @@ public class RankTests
         Assert.True(File.Exists(Path.Combine(data, "performance.dat")));
 
         Play.Until(Time.realtimeSinceStartup + 6f);
-        Click("Quit", 2f);
+        Play.Click("Quit", 2f);
         Assert.Equal("MainMenu", Engine.SceneName);
         Engine.Do(() => Engine.Press("SongBtn"));
         Play.Until(Time.realtimeSinceStartup + 1f);
@@ -80,7 +74,7 @@ public class RankTests
     {
         var output = Results(52000, 200);
         Play.Until(6f);
-        Click("Retry", 0.5f);
+        Play.Click("Retry", 0.5f);
         Assert.False(Play.Get<AudioSource>("GameController").isPlaying);
         Assert.Equal(new Color(0f, 1f, 0.215f, 1f), Play.Get<Text>("RetryLabel").color);
         Assert.False(Play.Get<Button>("Retry").interactable);
@@ -93,7 +87,7 @@ public class RankTests
     {
         var output = Results(52000, 200);
         Play.Until(6f);
-        Click("Quit", 0.5f);
+        Play.Click("Quit", 0.5f);
         Assert.Contains(Engine.Drawn, d => d.StartsWith("texture black"));
         Play.Until(7.5f);
         Assert.Equal("MainMenu", Engine.SceneName);
