@@ -45,7 +45,7 @@ namespace UnityEngine
         public float deltaTime;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     /// <summary>
     /// Fed by the host between frames. A finger that began stays down as a stationary touch until it
