@@ -234,10 +234,9 @@ public class MainController : MonoBehaviour {
 			// applying it 
 			Rank.color = color;
 
-			// prevent over - sized font
-			if (Rank.fontSize > expectedFontSize) {
-				// Clamping makes the growing size land exactly on expectedFontSize, which ends the
-				// loop.
+			// prevent the font from passing its target, growing or (for No Rank) shrinking
+			if (Mathf.Abs (factor) > Mathf.Abs (expectedFontSize - oriFontSize)) {
+				// Clamping makes the size land exactly on expectedFontSize, which ends the loop.
 				Rank.fontSize = expectedFontSize;
 			}
 

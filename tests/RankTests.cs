@@ -124,12 +124,16 @@ public class RankRuleTests
         PerformanceRecord.pr.fullCombo = 291;
         PerformanceRecord.pr.sceneName = "Glourious_morning_normal";
         Application.LoadLevel("rank");
+        Engine.Step();
+        // A label larger than that third: the size shrinks to it as the letters fade in.
+        Play.Get<Text>("Rank").fontSize = 100;
         Play.Until(0.8f);
         Assert.Equal("000000", Play.Get<Text>("Score").text);
         Assert.InRange(Play.Get<Text>("Score").color.a, 0.1f, 0.9f);
         Play.Until(4f);
         Assert.Equal("No Rank", Play.Get<Text>("Rank").text);
         Assert.Equal(40, Play.Get<Text>("Rank").fontSize);
+        Assert.Equal(1f, Play.Get<Text>("Rank").color.a, 2);
         Assert.False(Play.Get<AudioSource>("RankSound").isPlaying);
         Assert.False(Play.Obj("Particle System").activeSelf);
     }
