@@ -62,8 +62,13 @@ public class SaveDataController : MonoBehaviour {
 			BinaryFormatter binaryFormatter = new BinaryFormatter ();
 			binaryFormatter.Binder = new SaveDataBinder ();
 			FileStream fileStream = File.Open (Application.persistentDataPath + "/performance.dat", FileMode.Open);
-			SerializeObject serializeObject = (SerializeObject)binaryFormatter.Deserialize (fileStream);
-			fileStream.Close ();
+			SerializeObject serializeObject;
+			// Closed also when a refused or broken file throws, as Update tries again next frame.
+			try {
+				serializeObject = (SerializeObject)binaryFormatter.Deserialize (fileStream);
+			} finally {
+				fileStream.Close ();
+			}
 			// The list is replaced wholesale. In the table, a later duplicate key overwrites the
 			// earlier one.
 			saveDataList = serializeObject.saveDataList;

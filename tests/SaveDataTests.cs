@@ -45,5 +45,7 @@ public class SaveDataTests
         Engine.RegisterScene("MainMenu", () => new GameObject("SaveData").AddComponent<SaveDataController>());
         Engine.StartGame();
         Assert.Throws<SerializationException>(() => Engine.Step());
+        // The file was let go: it opens for sole use again.
+        File.Open(Path.Combine(data, "performance.dat"), FileMode.Open).Close();
     }
 }
