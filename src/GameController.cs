@@ -235,6 +235,14 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Called as a pause ends. The song stood still while dspTime went on, so the chart's origin
+	/// moves to where the song stands and the markers after the pause stay on the beat.
+	/// </summary>
+	public void OnSongResume () {
+		initTime = Math.Max (initTime, AudioSettings.dspTime - (audio.time - startTime) - duration);
+	}
+
+	/// <summary>
 	/// State 0 spawns markers until the chart's null terminator, state 1 waits for the song to end,
 	/// and 99 does nothing.
 	/// </summary>
@@ -243,8 +251,8 @@ public class GameController : MonoBehaviour {
 			checkSlide ();
 			currentSample = AudioSettings.dspTime * samplingFrequency;
 	
-			// Nothing here runs while paused, so markers due during a pause are spawned together
-			// on resume.
+			// Nothing here runs while paused, and OnSongResume moves the chart on with the song,
+			// so no marker comes due during a pause.
 			switch (state) {
 			case 0 :
 				if (p[index] != null) {

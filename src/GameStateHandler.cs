@@ -112,6 +112,7 @@ public class GameStateHandler : MonoBehaviour {
 			cover.gameObject.SetActive(false);
 			
 			AudioListener.pause = false;
+			GetComponent<GameController>().OnSongResume ();
 			PauseMessage.gameObject.SetActive(false);
 			Time.timeScale = 1f;
 			state = State.resume;

@@ -58,7 +58,6 @@ public class PauseTests
     {
         Paused();
         Play.Until(8f);
-        int notes = Engine.Objects.Count(g => g.name.StartsWith("popUp"));
         Play.Click("ResumeBtn", 1f);
         Assert.False(Play.Obj("PauseMessage").activeSelf);
         Assert.Equal("Ready", Play.Get<GUIText>("ReadyGo(Clone)").text);
@@ -67,7 +66,11 @@ public class PauseTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(GameStateHandler.State.resume, GameStateHandler.state);
         Assert.False(Play.Obj("Cover").activeSelf);
-        Assert.True(Engine.Objects.Count(g => g.name.StartsWith("popUp")) > notes + 3);
+        // The song goes on where it stood and the notes with it: a later note is on its beat.
+        AudioSource song = Play.Get<AudioSource>("GameController");
+        while (song.time < 3.22f) Engine.Step();
+        GameTests.Tap(-2.9f, 0.3f, Time.realtimeSinceStartup);
+        Assert.Equal("PERFECT!", GameTests.RatingNear(new Vector3(-2.9f, 0f, 0.3f)));
     }
 
     [Fact]
