@@ -60,6 +60,8 @@ public class GameController : MonoBehaviour {
 		float dtime;
 		public Vector2 dpos;
 		bool tri;
+		// The frame whose movement was last added: MainLoop runs several times a frame.
+		public int frame = Time.frameCount;
 		
 		public TouchProperties (float time, Vector2 pos) {
 			dtime = time;
@@ -180,7 +182,8 @@ public class GameController : MonoBehaviour {
 							attemptColorChange (BGColor.Blue);
 							
 							Debug.Log ("left triggered! " + tp.deltaPosition.x + " " + tp.deltaTime );
-						} else {
+						} else if (tp.frame != Time.frameCount) {
+							tp.frame = Time.frameCount;
 							tp.deltaPosition += t.deltaPosition;
 							tp.deltaTime += t.deltaTime;
 							// Movement toward the colour already shown resets the accumulated

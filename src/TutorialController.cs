@@ -633,8 +633,9 @@ public class TutorialController : MonoBehaviour {
                             attemptColorChange(BGColor.Blue);
                             Debug.Log("left triggered! " + readProp.deltaPosition.x + " " + readProp.deltaTime);
                         }
-                        else
+                        else if (readProp.frame != Time.frameCount)
                         {
+                            readProp.frame = Time.frameCount;
                             readProp.deltaPosition += t.deltaPosition;
                             readProp.deltaTime += t.deltaTime;
                             // A move against the current colour, leftward while blue or rightward
@@ -902,6 +903,8 @@ public class TutorialController : MonoBehaviour {
 		private float dtime;
 		public Vector2 dpos;
 		bool tri;
+		// The frame whose movement was last added: Update and CheckSlideLoop both run checkSlide.
+		public int frame = Time.frameCount;
 
 		public TouchProperties(float time, Vector2 pos) {
 			dtime = time;

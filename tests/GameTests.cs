@@ -191,9 +191,9 @@ public class GameRuleTests
     }
 
     [Theory]
-    [InlineData(true, 40f)]
-    [InlineData(false, 40f, 40f)]
-    [InlineData(true, 40f, -10f, 40f)]
+    [InlineData(true, 80f, 70f)]
+    [InlineData(false, 100f, 100f)]
+    [InlineData(true, 100f, -10f, 100f)]
     public void ASwipeSwitchesPastATwelfthOfTheWidthAndAMoveBackStartsItAgain(bool staysBlue, params float[] steps)
     {
         Play.Scene(Play.NewData(), "Glourious_morning_normal");

@@ -63,6 +63,8 @@ public class TutorialTests
         Assert.Contains("<color=#00FFCDFF>left</color>", Large);
         Assert.Contains("<color=#FF9500FF>right</color>", Large);
         Next();
+        Swipe(40f);
+        Assert.True(Play.Get<TutorialController>("TutorialController").isBlue);
         Swipe(100f);
         TapWhenGrown("popUpRed");
         Play.Until(Time.realtimeSinceStartup + 2.5f);

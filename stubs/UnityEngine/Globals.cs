@@ -12,6 +12,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
+        public static int frameCount => Engine.FrameCount;
 
         internal static void Reset()
         {
