@@ -339,8 +339,8 @@ public class MainMenuGlobalEventHandler : MonoBehaviour {
 						if (songPreview.time < (previewEndTime - songFadeDuration)) {
 							totalTime += Time.deltaTime;
 							songPreview.volume = Mathf.Clamp01(totalTime / songFadeDuration);
-							// to maintain the volume at fade out
-							totalTime = songPreview.volume;
+							// to maintain the volume at fade out: the timer stops at the fade's length
+							totalTime = songPreview.volume * songFadeDuration;
 						} else {// fade out
 							totalTime -= Time.deltaTime;
 							songPreview.volume = Mathf.Clamp01(totalTime / songFadeDuration);

@@ -35,6 +35,7 @@ public class MainMenuTests
     public void ChoosingTheSongShowsItsNormalRecordAndLoopsItsPreview()
     {
         var output = Play.Scene(Records(), "MainMenu");
+        Play.Get<MainMenuGlobalEventHandler>("GameController").songFadeDuration = 2f;
         Press("SongBtn", 0.3f);
         Assert.True(Play.Get<AudioSource>("ChoseSongSound").isPlaying);
         Assert.False(Play.Get<AudioSource>("GameController").isPlaying);
@@ -48,7 +49,7 @@ public class MainMenuTests
         Play.Until(2f);
         Assert.True(preview.isPlaying);
         Assert.InRange(preview.time, 30f, 30.6f);
-        Assert.InRange(preview.volume, 0.3f, 0.7f);
+        Assert.InRange(preview.volume, 0.15f, 0.35f);
         Play.Until(17f);
         Assert.InRange(preview.volume, 0f, 0.05f);
         Play.Until(19f);
