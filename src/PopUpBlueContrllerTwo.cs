@@ -214,6 +214,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 			// and it fades.
 			if (accumTime > durationTime / 2) {
 				accumTime = 0;
+				Destroy (arrowClone);
 				text.transform.position = new Vector3 (transform.position.x,transform.position.y,transform.position.z-transform.localScale.z/2);
 				text.GetComponent<TextMesh> ().text = "MISS";
 				text.GetComponent<TextMesh> ().color = new Color (0.99f, 0.04f, 0.04f);

@@ -190,7 +190,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
                     if (accumTime > durationTime / 2)
                     {
                         accumTime = 0;
-                        // The MISS path leaves arrowClone in place; only tap paths destroy it.
+                        Destroy (arrowClone);
                         text.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - transform.localScale.z / 2f);
                         text.GetComponent<TextMesh>().text = "MISS";
                         text.GetComponent<TextMesh>().color = new Color(0.99f, 0.04f, 0.04f);

@@ -70,6 +70,10 @@ public class GameTests
         Play.Until(start + Beat(2.027) + 0.45f);
         Assert.Equal("MISS", RatingNear(Vector3.zero));
         Assert.Equal(3, Play.Get<ComboHandler>("Combo").maxCombo);
+        // A change note missed takes its arrow with it.
+        Play.Until(start + Beat(2.307) + 0.45f);
+        Assert.Equal("MISS", RatingNear(new Vector3(0f, 0f, -3f)));
+        Assert.Null(Play.Obj("Arrow(Clone)"));
     }
 
     [Fact]
