@@ -82,7 +82,7 @@ public class RedLaserController : MonoBehaviour {
 
 
 			// lerp it
-			Color color = Color.Lerp (new Color (0.0f, 0.302f, 0.329f, 0.501f), new Color (0.529f, 0.96f, 1f, 0.501f), (accumTime / (duration/2f)));
+			Color color = Color.Lerp (new Color (0.435f, 0f, 0f, 0.501f), new Color (1f, 0.419f, 0.419f, 0.501f), (accumTime / (duration/2f)));
 
 			// applying it to particles
 			rend [0].material.SetColor ("_TintColor", color);
