@@ -78,17 +78,17 @@ public class ArrowController : MonoBehaviour {
 			tempAccumTime += Time.deltaTime;
 			float factorForDisplacement = Mathf.Clamp01(tempAccumTime / (duration / 4f));
 
-			// Moves a fixed share per frame, so one half-sway covers roughly targetedDisplacement,
+			// Moves a fixed share per frame, clamped so one half-sway ends on targetedDisplacement,
 			// e.g. duration 2 gives 0.5 s per half.
 			float posX = transform.position.x + Time.deltaTime / (duration / 4f) * targetedDisplacement;
 
 			if(targetedDisplacement > 0)
 			{
-				Mathf.Clamp(posX, oriPosX, oriPosX + targetedDisplacement);
+				posX = Mathf.Clamp(posX, oriPosX, oriPosX + targetedDisplacement);
 			}
 			else
 			{
-				Mathf.Clamp(posX, oriPosX + targetedDisplacement, oriPosX);
+				posX = Mathf.Clamp(posX, oriPosX + targetedDisplacement, oriPosX);
 			}
 
 			transform.position = new Vector3(posX, transform.position.y, transform.position.z);
