@@ -27,7 +27,7 @@ public class GlorMornHard : MonoBehaviour {
 		PopUpInstantiate.fullCombo = 0;
 		// The leading 2 marks a note group of two; the following constructor call with no time is
 		// its second member, so the pair must stay adjacent and in this order.
-		popUps[i++]=new PopUpInstantiate(2,popUpBlue,3,0,0);
+		popUps[i++]=new PopUpInstantiate(2,popUpBlue,3,0,0 - startTime);
 		// No time given: this note appears together with the group opened by the previous call, so
 		// it must not be moved away from that call.
 		popUps[i++]=new PopUpInstantiate(popUpBlue,-3,0);

@@ -57,7 +57,7 @@ public class GlorMornNormal : MonoBehaviour {
         // ( ) 内 の時間をstartTimeからの経過カウントに減らすことで現在時間を計算している
         // ちなみにi++にすると要素数を増やしてくれるため、何個でも産んでくれます。
 
-        p[i++] = new PopUpInstantiate(popUpBlue, 0, 0, 0);
+        p[i++] = new PopUpInstantiate(popUpBlue, 0, 0, 0 - startTime);
 
         // The times are written as millisecond literals, so they can be read straight against the
         // song position. Keep the d suffix on both sides of the division so it stays floating
