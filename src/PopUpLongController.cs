@@ -294,9 +294,9 @@ public class PopUpLongController : MonoBehaviour
 						}
 
 						// Only one finger owns the note at a time; a new one must start on the
-						// marker itself, not anywhere on the note.
+						// marker itself, not anywhere on the note, and not be lifting there.
 						if (_fingerId == -1) {
-							if (touch.GetComponent<Collider> ().bounds.Contains (p)) {
+							if (touch.GetComponent<Collider> ().bounds.Contains (p) && Input.GetTouch (i).phase != TouchPhase.Ended && Input.GetTouch (i).phase != TouchPhase.Canceled) {
 								_fingerId = Input.GetTouch (i).fingerId;
 								wave.gameObject.SetActive (true);
 								isActivated = true;
