@@ -287,16 +287,16 @@ public class PopUpLongController : MonoBehaviour
 								wave.gameObject.SetActive (false);
 								isActivated = false;
 								Debug.Log ("end touching!");
-								// Skips the rest for this touch so an ending finger cannot be
-								// taken again as a new holder in the same frame.
-								continue;
 							}
+							// Skips the rest for this touch so an ending finger, the owner or
+							// another, cannot be taken as a new holder in the same frame.
+							continue;
 						}
 
 						// Only one finger owns the note at a time; a new one must start on the
-						// marker itself, not anywhere on the note, and not be lifting there.
+						// marker itself, not anywhere on the note.
 						if (_fingerId == -1) {
-							if (touch.GetComponent<Collider> ().bounds.Contains (p) && Input.GetTouch (i).phase != TouchPhase.Ended && Input.GetTouch (i).phase != TouchPhase.Canceled) {
+							if (touch.GetComponent<Collider> ().bounds.Contains (p)) {
 								_fingerId = Input.GetTouch (i).fingerId;
 								wave.gameObject.SetActive (true);
 								isActivated = true;
