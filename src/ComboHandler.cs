@@ -48,37 +48,37 @@ public class ComboHandler : MonoBehaviour {
 				{
 					// The banner is placed at (0.5, 0.5), the middle of the screen in viewport
 					// terms.
-					GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+					GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
 					go.GetComponent<BigComboHandler>().combo = "50";
 				}
 				else if(tempCombo >= 100 && combo < 100)
 				{
-					GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+					GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
 					go.GetComponent<BigComboHandler>().combo = "100";
 				}
                 else if (tempCombo >= 200 && combo < 200)
                 {
-                    GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+                    GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
                     go.GetComponent<BigComboHandler>().combo = "200";
                 }
                 else if (tempCombo >= 300 && combo < 300)
                 {
-                    GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+                    GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
                     go.GetComponent<BigComboHandler>().combo = "300";
                 }
                 else if (tempCombo >= 400 && combo < 400)
                 {
-                    GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+                    GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
                     go.GetComponent<BigComboHandler>().combo = "400";
                 }
                 else if (tempCombo >= 500 && combo < 500)
                 {
-                    GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+                    GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
                     go.GetComponent<BigComboHandler>().combo = "500";
                 }
                 else if (tempCombo >= 600 && combo < 600)
                 {
-                    GameObject go = (GameObject)(Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity)); 
+                    GameObject go = Instantiate(BigCombo, new Vector3(0.5f, 0.5f, 0.0f), Quaternion.identity); 
                     go.GetComponent<BigComboHandler>().combo = "600";
                 }
 

@@ -88,11 +88,11 @@ public class GameController : MonoBehaviour {
 	private void PopUpInit () {
 		startTime = 0;
 		if (songId == 0){
-			GlorMornNormal gmn = GetComponent<GlorMornNormal>() as GlorMornNormal;
+			GlorMornNormal gmn = GetComponent<GlorMornNormal>();
 			p = gmn.init(startTime).Clone() as PopUpInstantiate[];
 		}
 		 else if (songId == 1){
-			GlorMornHard gmh = GetComponent<GlorMornHard>() as GlorMornHard;
+			GlorMornHard gmh = GetComponent<GlorMornHard>();
 			p = gmh.init(startTime).Clone() as PopUpInstantiate[];
 		}
 
@@ -422,7 +422,7 @@ public class GameController : MonoBehaviour {
 
 	void PopUpLongInstan(double x, double z, float durForLong, float angle, float angularSpeed, float lenForLong) {
 		Vector3 placePos = new Vector3 (transform.position.x + (float)x, 0f,transform.position.z + (float)z);
-		GameObject popUpInst = (GameObject)Instantiate (popUpLong, placePos, Quaternion.Euler(0, angle, 0));
+		GameObject popUpInst = Instantiate (popUpLong, placePos, Quaternion.Euler(0, angle, 0));
 
 		popUpInst.GetComponent<PopUpLongController> ().wave.SetActive (false);
 		popUpInst.GetComponent<PopUpLongController> ().appearingTime = (float)duration;
@@ -434,7 +434,7 @@ public class GameController : MonoBehaviour {
 
 	void PopUpBlueChangeInstan(double x, double z) {
 		Vector3 placePos = new Vector3 (transform.position.x + (float)x, 0f,transform.position.z + (float)z);
-		GameObject popUpInst = (GameObject)Instantiate (popUpBlueChange, placePos, transform.rotation);
+		GameObject popUpInst = Instantiate (popUpBlueChange, placePos, transform.rotation);
 
 		popUpInst.GetComponent<PopUpBlueContrllerTwo>().setDuration ((float)duration);
 		popUpInst.GetComponent<PopUpBlueContrllerTwo>().expectedScale = expectedPopUpScale;
@@ -443,7 +443,7 @@ public class GameController : MonoBehaviour {
 
 	void PopUpBlueInstan(double x, double z) {
 		Vector3 placePos = new Vector3 (transform.position.x + (float)x, 0f,transform.position.z + (float)z);
-		GameObject popUpInst = (GameObject)Instantiate (popUpBlue, placePos, transform.rotation);
+		GameObject popUpInst = Instantiate (popUpBlue, placePos, transform.rotation);
 		
 		popUpInst.GetComponent<PopUpBlueController>().setDuration ((float)duration);
 		popUpInst.GetComponent<PopUpBlueController>().expectedScale = expectedPopUpScale;
@@ -452,7 +452,7 @@ public class GameController : MonoBehaviour {
 	
 	void PopUpRedInstan(double x, double z) {
 		Vector3 placePos = new Vector3 (transform.position.x + (float)x, 0f,transform.position.z + (float)z);
-		GameObject popUpInst = (GameObject)Instantiate (popUpRed, placePos, transform.rotation);
+		GameObject popUpInst = Instantiate (popUpRed, placePos, transform.rotation);
 		
 		popUpInst.GetComponent<PopUpRedController>().setDuration ((float)duration);
 		popUpInst.GetComponent<PopUpRedController>().expectedScale = expectedPopUpScale;
@@ -461,7 +461,7 @@ public class GameController : MonoBehaviour {
 	
 	void PopUpRedChangeInstan(double x, double z) {
 		Vector3 placePos = new Vector3 (transform.position.x + (float)x, 0f,transform.position.z + (float)z);
-		GameObject popUpInst = (GameObject)Instantiate (popUpRedChange, placePos, transform.rotation);
+		GameObject popUpInst = Instantiate (popUpRedChange, placePos, transform.rotation);
 
 		popUpInst.GetComponent<PopUpRedControllerTwo>().setDuration ((float)duration);
 		popUpInst.GetComponent<PopUpRedControllerTwo>().expectedScale = expectedPopUpScale;

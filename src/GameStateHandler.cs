@@ -101,7 +101,7 @@ public class GameStateHandler : MonoBehaviour {
 				yield return null;
 			}
 
-			GameObject ob = (GameObject)Instantiate(ReadyGo, new Vector3(0.5f, 0.5f, 0), Quaternion.identity);
+			GameObject ob = Instantiate(ReadyGo, new Vector3(0.5f, 0.5f, 0), Quaternion.identity);
 			ob.GetComponent<ReadyGoTextHandler>().delay = 0f;
 			cover.color = new Color(cover.color.r, cover.color.g, cover.color.b, 0);
 			float start = Time.realtimeSinceStartup;

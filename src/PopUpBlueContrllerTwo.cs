@@ -37,7 +37,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 		colorEnd = new Color (colorStart.r, colorStart.g, colorStart.b, 0f);
 
 		Vector3 vectorToInstantiate = new Vector3 (transform.position.x+0.2f, 1, transform.position.z);
-		arrowClone = Instantiate (arrow, vectorToInstantiate, Quaternion.identity) as GameObject;
+		arrowClone = Instantiate (arrow, vectorToInstantiate, Quaternion.identity);
 		// The arrow receives durationTime as it stands at Start, so setDuration called after Start
 		// never reaches it.
 		arrowClone.GetComponent<ArrowController> ().duration = durationTime;
@@ -87,7 +87,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 						text.GetComponent<TextMesh> ().text = "BAD";
 						text.GetComponent<TextMesh> ().color = new Color (0.64f, 0.07f, 0.90f);
 						text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-						GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation) as GameObject;
+						GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation);
 						newText.GetComponent<TextHandler> ().setDuration (durationTime);
 							
 						// Freezes the fade start at the alpha the flicker had reached, so the
@@ -111,7 +111,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 							text.GetComponent<TextMesh> ().text = "GREAT";
 							text.GetComponent<TextMesh> ().color = new Color (0.60f, 0.97f, 0.1f);
 							text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-							GameObject newText = Instantiate (text, transform.position, text.transform.rotation) as GameObject;
+							GameObject newText = Instantiate (text, transform.position, text.transform.rotation);
 							newText.GetComponent<TextHandler> ().setDuration (durationTime);
 							GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 100;
 							GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo ++;
@@ -125,7 +125,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 							text.GetComponent<TextMesh> ().text = "PERFECT!";
 							text.GetComponent<TextMesh> ().color = new Color (0.97f, 0.97f, 0.44f);
 							text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-							GameObject newText = Instantiate (text, transform.position, text.transform.rotation) as GameObject;
+							GameObject newText = Instantiate (text, transform.position, text.transform.rotation);
 							newText.GetComponent<TextHandler> ().setDuration (durationTime);
 							GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 200;
 							GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo++;
@@ -219,7 +219,7 @@ public class PopUpBlueContrllerTwo : MonoBehaviour
 				text.GetComponent<TextMesh> ().text = "MISS";
 				text.GetComponent<TextMesh> ().color = new Color (0.99f, 0.04f, 0.04f);
 				text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-				GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation) as GameObject;
+				GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation);
 				newText.GetComponent<TextHandler> ().setDuration (durationTime);
 				GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().Reset();
 				state++;

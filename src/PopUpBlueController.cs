@@ -72,7 +72,7 @@ public class PopUpBlueController : MonoBehaviour
 						text.GetComponent<TextMesh> ().text = "BAD";
 						text.GetComponent<TextMesh> ().color = new Color (0.64f, 0.07f, 0.90f);
 						text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-						GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation) as GameObject;
+						GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation);
 						newText.GetComponent<TextHandler> ().setDuration (durationTime);
 
 						// Keeps the current tint as colorEndTwo so the fade in state 2 begins from
@@ -90,7 +90,7 @@ public class PopUpBlueController : MonoBehaviour
 							text.GetComponent<TextMesh> ().text = "GREAT";
 							text.GetComponent<TextMesh> ().color = new Color (0.6f, 0.97f, 0.1f);
 							text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-							GameObject newText = Instantiate (text, transform.position, text.transform.rotation) as GameObject;
+							GameObject newText = Instantiate (text, transform.position, text.transform.rotation);
 							newText.GetComponent<TextHandler> ().setDuration (durationTime);
 							GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 100;
 							GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo ++;
@@ -101,7 +101,7 @@ public class PopUpBlueController : MonoBehaviour
 							text.GetComponent<TextMesh> ().text = "PERFECT!";
 							text.GetComponent<TextMesh> ().color = new Color (0.97f, 0.97f, 0.44f);
 							text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-							GameObject newText = Instantiate (text, transform.position, text.transform.rotation) as GameObject;
+							GameObject newText = Instantiate (text, transform.position, text.transform.rotation);
 							newText.GetComponent<TextHandler> ().setDuration (durationTime);
 							GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 200;
 							GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo++;
@@ -164,7 +164,7 @@ public class PopUpBlueController : MonoBehaviour
 				text.GetComponent<TextMesh> ().text = "MISS";
 				text.GetComponent<TextMesh> ().color = new Color (0.99f, 0.04f, 0.04f);
 				text.GetComponent<TextMesh> ().characterSize = expectedScale /3.5f*0.4f;
-				GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation) as GameObject;
+				GameObject newText = Instantiate (text, text.transform.position, text.transform.rotation);
 				newText.GetComponent<TextHandler> ().setDuration (durationTime);
 				GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().Reset();
 				state++;

@@ -137,7 +137,7 @@ public class PopUpLongController : MonoBehaviour
                                 text.GetComponent<TextMesh>().text = "MISS";
                                 text.GetComponent<TextMesh>().color = new Color(0.99f, 0.04f, 0.04f);
                                 text.GetComponent<TextMesh>().characterSize = expectedTextScale / 3.5f * (2f / 5f);
-                                GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                                GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                                 clone.GetComponent<TextHandler>().setDuration(appearingTime);
 
                                 // Swapping the start colors to clear and halving the end colors
@@ -157,7 +157,7 @@ public class PopUpLongController : MonoBehaviour
                                 text.GetComponent<TextMesh>().text = "BAD";
                                 text.GetComponent<TextMesh>().color = new Color(0.64f, 0.07f, 0.90f);
 								text.GetComponent<TextMesh>().characterSize = expectedTextScale / 3.5f * (2f / 5f);
-                                GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                                GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                                 clone.GetComponent<TextHandler>().setDuration(appearingTime);
 
                                 colorStart1 = Color.clear;
@@ -174,7 +174,7 @@ public class PopUpLongController : MonoBehaviour
                                     text.GetComponent<TextMesh>().text = "GREAT";
                                     text.GetComponent<TextMesh>().color = new Color(0.60f, 0.97f, 0.1f);
                                     text.GetComponent<TextMesh>().characterSize = expectedTextScale / 3.5f * (2f / 5f);
-                                    GameObject clone = (GameObject)Instantiate(text, touch.transform.position, text.transform.rotation);
+                                    GameObject clone = Instantiate(text, touch.transform.position, text.transform.rotation);
                                     clone.GetComponent<TextHandler>().setDuration(appearingTime);
                                     GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 100;
                                     GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;
@@ -183,7 +183,7 @@ public class PopUpLongController : MonoBehaviour
                                     text.GetComponent<TextMesh>().text = "PERFECT!";
                                     text.GetComponent<TextMesh>().color = new Color(0.97f, 0.97f, 0.44f);
                                     text.GetComponent<TextMesh>().characterSize = expectedTextScale / 3.5f * (2f / 5f);
-                                    GameObject clone = (GameObject)Instantiate(text, touch.transform.position, text.transform.rotation);
+                                    GameObject clone = Instantiate(text, touch.transform.position, text.transform.rotation);
                                     clone.GetComponent<TextHandler>().setDuration(appearingTime);
                                     GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 200;
                                     GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;

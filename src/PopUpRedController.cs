@@ -81,7 +81,7 @@ public class PopUpRedController : MonoBehaviour
                         text.GetComponent<TextMesh>().text = "BAD";
                         text.GetComponent<TextMesh>().color = new Color(0.64f, 0.07f, 0.90f);
                         text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                        GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                        GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                         clone.GetComponent<TextHandler>().setDuration(durationTime);
                         // The fade-out starts from the color shown at the moment of the tap.
                         colorEndTwo = rend[0].material.GetColor("_TintColor");
@@ -98,7 +98,7 @@ public class PopUpRedController : MonoBehaviour
                             text.GetComponent<TextMesh>().text = "GREAT";
                             text.GetComponent<TextMesh>().color = new Color(0.60f, 0.97f, 0.1f);
                             text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                            GameObject clone = (GameObject)Instantiate(text, transform.position, text.transform.rotation);
+                            GameObject clone = Instantiate(text, transform.position, text.transform.rotation);
                             clone.GetComponent<TextHandler>().setDuration(durationTime);
                             GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 100;
                             GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;
@@ -108,7 +108,7 @@ public class PopUpRedController : MonoBehaviour
                             text.GetComponent<TextMesh>().text = "PERFECT!";
                             text.GetComponent<TextMesh>().color = new Color(0.97f, 0.97f, 0.44f);
                             text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                            GameObject clone = (GameObject)Instantiate(text, transform.position, text.transform.rotation);
+                            GameObject clone = Instantiate(text, transform.position, text.transform.rotation);
                             clone.GetComponent<TextHandler>().setDuration(durationTime);
                             GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 200;
                             GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;
@@ -169,7 +169,7 @@ public class PopUpRedController : MonoBehaviour
                         text.GetComponent<TextMesh>().text = "MISS";
                         text.GetComponent<TextMesh>().color = new Color(0.99f, 0.04f, 0.04f);
                         text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                        GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                        GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                         clone.GetComponent<TextHandler>().setDuration(durationTime);
                         GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().Reset();
                         state++;

@@ -35,7 +35,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
         colorEnd = new Color(colorStart.r, colorStart.g, colorStart.b, 0.0f);
 
         Vector3 pos = new Vector3 (transform.position.x-0.2f, 1f, transform.position.z);
-        arrowClone = (GameObject)Instantiate (arrow, pos, Quaternion.identity);
+        arrowClone = Instantiate (arrow, pos, Quaternion.identity);
         // Start runs the arrow setup, so setDuration must have been called before it or the arrow
         // gets 0.
         arrowClone.GetComponent<ArrowController> ().duration = durationTime;
@@ -85,7 +85,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
                         text.GetComponent<TextMesh>().text = "BAD";
                         text.GetComponent<TextMesh>().color = new Color(0.64f, 0.07f, 0.90f);
                         text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                        GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                        GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                         clone.GetComponent<TextHandler>().setDuration(durationTime);
                         // Only the alpha is kept, so the fade-out starts from the current flicker
                         // brightness in the fixed red.
@@ -103,7 +103,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
                             text.GetComponent<TextMesh>().text = "GREAT";
                             text.GetComponent<TextMesh>().color = new Color(0.60f, 0.97f, 0.1f);
                             text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                            GameObject clone = (GameObject)Instantiate(text, transform.position, text.transform.rotation);
+                            GameObject clone = Instantiate(text, transform.position, text.transform.rotation);
                             clone.GetComponent<TextHandler>().setDuration(durationTime);
                             GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 100;
                             GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;
@@ -114,7 +114,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
                             text.GetComponent<TextMesh>().text = "PERFECT!";
                             text.GetComponent<TextMesh>().color = new Color(0.97f, 0.97f, 0.44f);
                             text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                            GameObject clone = (GameObject)Instantiate(text, transform.position, text.transform.rotation);
+                            GameObject clone = Instantiate(text, transform.position, text.transform.rotation);
                             clone.GetComponent<TextHandler>().setDuration(durationTime);
                             GameObject.FindGameObjectWithTag("Score").GetComponent<ScoreHandler>().score += 200;
                             GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().tempCombo += 1;
@@ -195,7 +195,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
                         text.GetComponent<TextMesh>().text = "MISS";
                         text.GetComponent<TextMesh>().color = new Color(0.99f, 0.04f, 0.04f);
                         text.GetComponent<TextMesh>().characterSize = expectedScale / 3.5f * (2f / 5f);
-                        GameObject clone = (GameObject)Instantiate(text, text.transform.position, text.transform.rotation);
+                        GameObject clone = Instantiate(text, text.transform.position, text.transform.rotation);
                         clone.GetComponent<TextHandler>().setDuration(durationTime);
                         GameObject.FindGameObjectWithTag("Combo").GetComponent<ComboHandler>().Reset();
                         state++;

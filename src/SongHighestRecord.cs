@@ -29,27 +29,27 @@ public class SongHighestRecord : MonoBehaviour {
 			// exclusive lower bounds. For example, 0.85 exactly gives B.
 			if (Mathf.Approximately(sr.rank, 1))
 			{
-				Rank.color = new Color(1 - (float)0.04, 1 - (float)0.06, 0, 1);
+				Rank.color = new Color(1 - 0.04f, 1 - 0.06f, 0, 1);
 				Rank.text = "SS";
-			}else if(sr.rank > (float)0.95)
+			}else if(sr.rank > 0.95f)
 			{
-				Rank.color = new Color(1, 1 - (float)0.24, 0, 1);
+				Rank.color = new Color(1, 1 - 0.24f, 0, 1);
 				Rank.text = "S";
-			}else if(sr.rank > (float)0.85)
+			}else if(sr.rank > 0.85f)
 			{
 				Rank.color = new Color(1, 0, 0, 1);
 				Rank.text = "A";
-			}else if(sr.rank > (float)0.7)
+			}else if(sr.rank > 0.7f)
 			{
-				Rank.color = new Color((float)0.2, 0, 1,1);
+				Rank.color = new Color(0.2f, 0, 1,1);
 				Rank.text = "B";
-			}else if(sr.rank > (float)0.55)
+			}else if(sr.rank > 0.55f)
 			{
-				Rank.color = new Color((float)0.46, (float)0.2, (float)0.2, 1);
+				Rank.color = new Color(0.46f, 0.2f, 0.2f, 1);
 				Rank.text = "C";
 			}else {
 				Rank.text = "No Rank";
-				Rank.color = new Color((float)0.35, (float)0.35, (float)0.35, 1);
+				Rank.color = new Color(0.35f, 0.35f, 0.35f, 1);
 			}
 		}else{
 			ClearContent();
@@ -72,27 +72,27 @@ public class SongHighestRecord : MonoBehaviour {
 				Score.text = string.Format("{0:D6}", sr.score);
 				if (Mathf.Approximately(sr.rank, 1))
 				{
-					Rank.color = new Color(1 - (float)0.04, 1 - (float)0.06, 0, 1);
+					Rank.color = new Color(1 - 0.04f, 1 - 0.06f, 0, 1);
 					Rank.text = "SS";
-				}else if(sr.rank > (float)0.95)
+				}else if(sr.rank > 0.95f)
 				{
-					Rank.color = new Color(1, 1 - (float)0.24, 0, 1);
+					Rank.color = new Color(1, 1 - 0.24f, 0, 1);
 					Rank.text = "S";
-				}else if(sr.rank > (float)0.85)
+				}else if(sr.rank > 0.85f)
 				{
 					Rank.color = new Color(1, 0, 0, 1);
 					Rank.text = "A";
-				}else if(sr.rank > (float)0.7)
+				}else if(sr.rank > 0.7f)
 				{
-					Rank.color = new Color((float)0.2, 0, 1,1);
+					Rank.color = new Color(0.2f, 0, 1,1);
 					Rank.text = "B";
-				}else if(sr.rank > (float)0.55)
+				}else if(sr.rank > 0.55f)
 				{
-					Rank.color = new Color((float)0.46, (float)0.2, (float)0.2, 1);
+					Rank.color = new Color(0.46f, 0.2f, 0.2f, 1);
 					Rank.text = "C";
 				}else {
 					Rank.text = "No Rank";
-					Rank.color = new Color((float)0.35, (float)0.35, (float)0.35, 1);
+					Rank.color = new Color(0.35f, 0.35f, 0.35f, 1);
 				}
 			}else{
 				ClearContent();
@@ -106,27 +106,27 @@ public class SongHighestRecord : MonoBehaviour {
 				Score.text = string.Format("{0:D6}", sr.score);
 				if (Mathf.Approximately(sr.rank, 1))
 				{
-					Rank.color = new Color(1 - (float)0.04, 1 - (float)0.06, 0, 1);
+					Rank.color = new Color(1 - 0.04f, 1 - 0.06f, 0, 1);
 					Rank.text = "SS";
-				}else if(sr.rank > (float)0.95)
+				}else if(sr.rank > 0.95f)
 				{
-					Rank.color = new Color(1, 1 - (float)0.24, 0, 1);
+					Rank.color = new Color(1, 1 - 0.24f, 0, 1);
 					Rank.text = "S";
-				}else if(sr.rank > (float)0.85)
+				}else if(sr.rank > 0.85f)
 				{
 					Rank.color = new Color(1, 0, 0, 1);
 					Rank.text = "A";
-				}else if(sr.rank > (float)0.7)
+				}else if(sr.rank > 0.7f)
 				{
-					Rank.color = new Color((float)0.2, 0, 1,1);
+					Rank.color = new Color(0.2f, 0, 1,1);
 					Rank.text = "B";
-				}else if(sr.rank > (float)0.55)
+				}else if(sr.rank > 0.55f)
 				{
-					Rank.color = new Color((float)0.46, (float)0.2, (float)0.2, 1);
+					Rank.color = new Color(0.46f, 0.2f, 0.2f, 1);
 					Rank.text = "C";
 				}else {
 					Rank.text = "No Rank";
-					Rank.color = new Color((float)0.35, (float)0.35, (float)0.35, 1);
+					Rank.color = new Color(0.35f, 0.35f, 0.35f, 1);
 				}
 			}else{
 				ClearContent();
@@ -138,7 +138,7 @@ public class SongHighestRecord : MonoBehaviour {
 	{
 		
 		Rank.text = "No Rank";
-		Rank.color = new Color((float)0.35, (float)0.35, (float)0.35, 1);
+		Rank.color = new Color(0.35f, 0.35f, 0.35f, 1);
 		Combo.text = "0";
 		Score.text = "000000";
 	}

@@ -61,7 +61,7 @@ public class StartColorLerp : MonoBehaviour {
 	{
 
 		Color colorStart = Color.white;
-		Color colorEnd = new Color(Color.white.r, Color.white.g, Color.white.b, (float)0.4);
+		Color colorEnd = new Color(Color.white.r, Color.white.g, Color.white.b, 0.4f);
 		float accumTime = 0;
 
         while (true)

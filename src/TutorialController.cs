@@ -771,7 +771,7 @@ public class TutorialController : MonoBehaviour {
 		// at.
 		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
 
-		GameObject obj = (GameObject)Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
@@ -785,7 +785,7 @@ public class TutorialController : MonoBehaviour {
 
 		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
 
-		GameObject obj = (GameObject)Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
 		obj.GetComponent<FingerHandler> ().fingerState = FingerHandler.FingerState.SlideRight;
@@ -799,7 +799,7 @@ public class TutorialController : MonoBehaviour {
 
 		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
 
-		GameObject obj = (GameObject)Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
 		obj.GetComponent<FingerHandler> ().fingerState = FingerHandler.FingerState.SlideLeft;
@@ -816,7 +816,7 @@ public class TutorialController : MonoBehaviour {
         // child of the long note.
         vector3 = new Vector3(vector3.x, vector3.y + 0.1f, vector3.z - 1f);
 
-        GameObject obj = (GameObject)Instantiate(finger, vector3, Quaternion.identity);
+        GameObject obj = Instantiate(finger, vector3, Quaternion.identity);
 
         obj.GetComponent<FingerHandler>().duration = (float)duration / 2f;
         obj.GetComponent<FingerHandler>().fingerState = FingerHandler.FingerState.Hold;
@@ -831,7 +831,7 @@ public class TutorialController : MonoBehaviour {
         // The long note is rotated by angle about the y axis. The finger hint starts from the long
         // note's touch point child, read after Instantiate has placed it.
         Vector3 firstpos = new Vector3(this.transform.position.x + (float)x, 0f, this.transform.position.z + (float)z);
-        GameObject popup = (GameObject)Instantiate(popUpLong, firstpos, Quaternion.Euler(0,angle,0));
+        GameObject popup = Instantiate(popUpLong, firstpos, Quaternion.Euler(0,angle,0));
         popup.GetComponent<PopUpLongController>().wave.SetActive(false);
         popup.GetComponent<PopUpLongController>().appearingTime = (float)duration;
         popup.GetComponent<PopUpLongController>().angle = angle;
@@ -850,7 +850,7 @@ public class TutorialController : MonoBehaviour {
 		Vector3 vec = new Vector3 (this.transform.position.x + (float)x, 
 			0, this.transform.position.z + (float)z);
 
-        GameObject obj = (GameObject)Instantiate(popUpBlueChange, vec, this.transform.rotation);
+        GameObject obj = Instantiate(popUpBlueChange, vec, this.transform.rotation);
         obj.GetComponent<PopUpBlueContrllerTwo>().setDuration((float)duration);
         obj.GetComponent<PopUpBlueContrllerTwo>().expectedScale = expectedPopUpScale;
         obj.GetComponent<PopUpBlueContrllerTwo>().isTutorial = true;
@@ -864,7 +864,7 @@ public class TutorialController : MonoBehaviour {
 		Vector3 vec = new Vector3 (this.transform.position.x + (float)x, 
 			0, this.transform.position.z + (float)z);
 		
-		GameObject obj = (GameObject) Instantiate (popUpBlue, vec, this.transform.rotation); 
+		GameObject obj = Instantiate (popUpBlue, vec, this.transform.rotation); 
         obj.GetComponent<PopUpBlueController>().setDuration((float)duration);
         obj.GetComponent<PopUpBlueController>().expectedScale = expectedPopUpScale;
         obj.GetComponent<PopUpBlueController>().isTutorial = true;
@@ -876,7 +876,7 @@ public class TutorialController : MonoBehaviour {
 		Vector3 vec = new Vector3 (this.transform.position.x + (float)x, 
 			0, this.transform.position.z + (float)z);
 		
-		GameObject obj = (GameObject)Instantiate (popUpRed, vec, this.transform.rotation); 
+		GameObject obj = Instantiate (popUpRed, vec, this.transform.rotation); 
         obj.GetComponent<PopUpRedController>().setDuration((float)duration);
         obj.GetComponent<PopUpRedController>().expectedScale = expectedPopUpScale;
         obj.GetComponent<PopUpRedController>().isTutorial = true;
@@ -888,7 +888,7 @@ public class TutorialController : MonoBehaviour {
 		Vector3 vec = new Vector3 (this.transform.position.x + (float)x, 
 			0, this.transform.position.z + (float)z);
 
-		GameObject obj = (GameObject)Instantiate (popUpRedChange, vec, this.transform.rotation); 
+		GameObject obj = Instantiate (popUpRedChange, vec, this.transform.rotation); 
         obj.GetComponent<PopUpRedControllerTwo>().setDuration((float)duration);
         obj.GetComponent<PopUpRedControllerTwo>().expectedScale = expectedPopUpScale;
         obj.GetComponent<PopUpRedControllerTwo>().isTutorial = true;
