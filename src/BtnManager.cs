@@ -28,10 +28,10 @@ public class BtnManager : MonoBehaviour {
 		cover.gameObject.SetActive(true);
 		RetryText.color = new Color (0f, 1f, 0.215f, 1f);
 		Retry.interactable = false;
-		float duration = gameObject.GetComponent<FadeController>().BeginFade(1);
+		float speed = gameObject.GetComponent<FadeController>().BeginFade(1);
 		// The wait is the reciprocal of what BeginFade returns. For example, 0.8 gives 1.25 s
 		// before the scene loads.
-		delay = 1 / duration;
+		delay = 1 / speed;
 		// Retry reloads only when a PerformanceRecord exists. Quit always loads MainMenu.
 		if (pr != null) {
 			StartCoroutine (LoadLevel ());
@@ -46,8 +46,8 @@ public class BtnManager : MonoBehaviour {
 		Quit.gameObject.GetComponentInChildren<Text>().color = new Color (0f, 1f, 0.215f, 1f);
 		Quit.interactable = false;
 
-		float duration = gameObject.GetComponent<FadeController>().BeginFade(1);
-		delay = 1 / duration;
+		float speed = gameObject.GetComponent<FadeController>().BeginFade(1);
+		delay = 1 / speed;
 		StartCoroutine (QuitLevel ());
 	}
 

@@ -153,20 +153,20 @@ public class MainMenuGlobalEventHandler : MonoBehaviour {
 	 */
 	public void StartGame(string songName)
 	{
-		float duration = gameObject.GetComponent<FadeController>().BeginFade(1);
-		// Gives the reciprocal of the fade duration, not the duration itself. For example, a
-		// duration of 0.5 makes the load wait 2 seconds.
-		delay = 1 / duration;
+		float speed = gameObject.GetComponent<FadeController>().BeginFade(1);
+		// The wait is the fade's length, the reciprocal of its speed. For example, a speed of 0.5
+		// makes the load wait 2 seconds.
+		delay = 1 / speed;
 		startGame.Play();
 		StopCoroutine(songPreviewContoller);
 		// This throws if no song has been chosen yet, because songPreview stays null until
 		// OnSongChange runs.
 		songPreview.Stop();
 		
-		Color temp = cover.GetComponent<Image>().color;
+		Color coverColor = cover.GetComponent<Image>().color;
 		// The cover is made transparent before it is shown, so it blocks clicks during the scene
 		// change without hiding the fade.
-		cover.GetComponent<Image>().color = new Color(temp.r, temp.g, temp.b, 0);
+		cover.GetComponent<Image>().color = new Color(coverColor.r, coverColor.g, coverColor.b, 0);
 		cover.SetActive(true);
 		isChangingScene = true;
 		this.StartCoroutine(LoadLevel(songName));
@@ -182,8 +182,8 @@ public class MainMenuGlobalEventHandler : MonoBehaviour {
 	 */
 	public void StartTutorial()
 	{
-		float duration = gameObject.GetComponent<FadeController>().BeginFade(1);
-		delay = 1 / duration;
+		float speed = gameObject.GetComponent<FadeController>().BeginFade(1);
+		delay = 1 / speed;
 		confirm.Play();
 		
 		// Unlike StartGame, this can run before any song is chosen, so each reference is checked
@@ -200,8 +200,8 @@ public class MainMenuGlobalEventHandler : MonoBehaviour {
 				bgm.Stop();
 		}
 		
-		Color temp = cover.GetComponent<Image>().color;
-		cover.GetComponent<Image>().color = new Color(temp.r, temp.g, temp.b, 0);
+		Color coverColor = cover.GetComponent<Image>().color;
+		cover.GetComponent<Image>().color = new Color(coverColor.r, coverColor.g, coverColor.b, 0);
 		cover.SetActive(true);
 		isChangingScene = true;
 		StartCoroutine(LoadTutorial());

@@ -19,8 +19,8 @@ public class ParticaleAnimator : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		float currentTime = Time.realtimeSinceStartup - (float)lastTime;
-		particle.Simulate (currentTime, true, false);
+		float elapsed = Time.realtimeSinceStartup - (float)lastTime;
+		particle.Simulate (elapsed, true, false);
 		lastTime = Time.realtimeSinceStartup;
 	}
 }

@@ -81,19 +81,19 @@ public class PopUpLongController : MonoBehaviour
                         rend[0].material.SetColor("_TintColor", a);
                         rend[1].material.SetColor("_TintColor", b);
 
-                        float expectedChange = Time.deltaTime / appearingTime;
+                        float dtScale = Time.deltaTime / appearingTime;
                         // Each frame adds deltaTime/appearingTime of (target - 0.25), so a z
                         // starting at 0.25 reaches the target in appearingTime; a different
                         // starting z shifts that time.
-                        float expectedScaleZ = transform.localScale.z + expectedChange * (this.expectedScaleZ - 0.25f);
-                        if (expectedScaleZ > this.expectedScaleZ)
+                        float scaleZ = transform.localScale.z + dtScale * (expectedScaleZ - 0.25f);
+                        if (scaleZ > expectedScaleZ)
                         {
-                            expectedScaleZ = this.expectedScaleZ;
+                            scaleZ = expectedScaleZ;
                         }
-                        transform.localScale = new Vector3(transform.localScale.x, 0.0f, expectedScaleZ);
+                        transform.localScale = new Vector3(transform.localScale.x, 0.0f, scaleZ);
                         // Exact float equality holds only because the clamp above assigns the
                         // target itself.
-                        if (expectedScaleZ == this.expectedScaleZ)
+                        if (scaleZ == expectedScaleZ)
                         {
                             accumTime = 0.0f;
                             state = state + 1;

@@ -140,16 +140,16 @@ public class PopUpRedController : MonoBehaviour
         {
             case 0:
                 {
-                    float expectedChange = Time.deltaTime / durationTime;
+                    float dtScale = Time.deltaTime / durationTime;
                     // Growing by (expectedScale - 1) over durationTime means a note starting at
                     // scale 1 is full size after exactly durationTime.
-                    float expectedScale = transform.localScale.z + expectedChange * (this.expectedScale-1);
-                    if (expectedScale > this.expectedScale)
+                    float scale = transform.localScale.z + dtScale * (expectedScale-1);
+                    if (scale > expectedScale)
                     {
-                        expectedScale = this.expectedScale;
+                        scale = expectedScale;
                     }
-                    transform.localScale = new Vector3(expectedScale, 0.0f, expectedScale);
-                    if (expectedScale == this.expectedScale)
+                    transform.localScale = new Vector3(scale, 0.0f, scale);
+                    if (scale == expectedScale)
                     {
                         accumTime = 0f;
                         state++;

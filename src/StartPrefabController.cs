@@ -30,9 +30,9 @@ public class StartPrefabController : MonoBehaviour {
             Color color = Color.Lerp(colorStart, colorEnd, accumTime / duration);
             // The size grows by the same per-frame share of the gap as time passes, then is
             // clamped. For example, a gap of 1 with duration 0.5 grows by 2 per second.
-            float characterSize = (expectedCharSize - oriCharSize) * (Time.deltaTime / duration);
+            float growth = (expectedCharSize - oriCharSize) * (Time.deltaTime / duration);
 
-            myTextMesh.characterSize = Mathf.Clamp(myTextMesh.characterSize + characterSize, oriCharSize, expectedCharSize);
+            myTextMesh.characterSize = Mathf.Clamp(myTextMesh.characterSize + growth, oriCharSize, expectedCharSize);
             myTextMesh.color = color;
 
             Debug.Log("start text.color: " + myTextMesh.color);

@@ -131,10 +131,10 @@ public class TutorialController : MonoBehaviour {
 
         Application.targetFrameRate = 60;
 
-        float prevFactor = (float)Screen.width/(float)Screen.height;
-        float expectedFactor = 16f/9f;
+        float screenRatio = (float)Screen.width/(float)Screen.height;
+        float referenceRatio = 16f/9f;
 
-        displacementFactor = prevFactor / expectedFactor;
+        displacementFactor = screenRatio / referenceRatio;
 
         StartCoroutine (MainLoop ());
         InvokeRepeating("CheckSlideLoop", 2, 0.005f);
