@@ -62,15 +62,13 @@ public class ArrowController : MonoBehaviour {
 			float factor = Mathf.Clamp01(accumTime / duration);
 
 			//Increment scale per update
-			float temp = transform.localScale.x;
-			temp = initialScale + scaleDiff * factor;
-			Mathf.Clamp(temp, initialScale, targetedScale);
-			Vector3 scaleVec = new Vector3(temp, 0f, temp);
+			float scale = initialScale + scaleDiff * factor;
+			Mathf.Clamp(scale, initialScale, targetedScale);
+			Vector3 scaleVec = new Vector3(scale, 0f, scale);
 			transform.localScale = scaleVec;
 
 			//Increment alpha per update
-			float a = renderer.color.a;
-			a = initialAlpha + alphaDiff * factor;
+			float a = initialAlpha + alphaDiff * factor;
 			Mathf.Clamp(a, initialAlpha, targetedAlpha);
 
 			renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, a);

@@ -31,9 +31,7 @@ public class GamePauseMessageController : MonoBehaviour
         yield return null;
 
         bool exit = false;
-        float previousTimeStamp = 0;
-
-        previousTimeStamp = Time.realtimeSinceStartup;
+        float previousTimeStamp = Time.realtimeSinceStartup;
 
         while(!exit)
         {
@@ -80,9 +78,7 @@ public class GamePauseMessageController : MonoBehaviour
             yield return null;
 
         bool exit = false;
-        float previousTimeStamp = 0;
-
-        previousTimeStamp = Time.realtimeSinceStartup;
+        float previousTimeStamp = Time.realtimeSinceStartup;
 
         while (!exit)
         {
@@ -122,9 +118,7 @@ public class GamePauseMessageController : MonoBehaviour
             yield return null;
 
         bool exit = false;
-        float previousTimeStamp = 0;
-
-        previousTimeStamp = Time.realtimeSinceStartup;
+        float previousTimeStamp = Time.realtimeSinceStartup;
 
         while (!exit)
         {
@@ -183,9 +177,7 @@ public class GamePauseMessageController : MonoBehaviour
             retry.gameObject.SetActive(false);
 
         bool exit = false;
-        float previousTimeStamp = 0;
-
-        previousTimeStamp = Time.realtimeSinceStartup;
+        float previousTimeStamp = Time.realtimeSinceStartup;
 
         while(!exit)
         {

@@ -69,8 +69,7 @@ public class PopUpRedController : MonoBehaviour
 
                 if (GetComponent<Collider>().bounds.Contains(p))
                 {
-                    bool isBlue = false;
-                    isBlue = isTutorial ? GameObject.FindGameObjectWithTag("GameController").GetComponent<TutorialController>().isBlue :
+                    bool isBlue = isTutorial ? GameObject.FindGameObjectWithTag("GameController").GetComponent<TutorialController>().isBlue :
                         GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().isBlue;
 
                     // Too early below 60% of the growth, e.g. expectedScale 3 gives z under 2.2;

@@ -75,8 +75,7 @@ public class PopUpRedControllerTwo : MonoBehaviour
 
                 if (GetComponent<Collider>().bounds.Contains(p))
                 {
-                    bool isBlue = false;
-                    isBlue = isTutorial ? GameObject.FindGameObjectWithTag("GameController").GetComponent<TutorialController>().isBlue :
+                    bool isBlue = isTutorial ? GameObject.FindGameObjectWithTag("GameController").GetComponent<TutorialController>().isBlue :
                         GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().isBlue;
 
                     if (transform.localScale.z < 1+0.6f*(expectedScale-1) || isBlue)
