@@ -22,7 +22,7 @@ public class ArrowController : MonoBehaviour {
 	float initialScale;
 
 	float accumTime; 
-	float tempAccumTime;
+	float swayAccumTime;
 
 
 	//The difference of scale between initial scale and targeted scale
@@ -73,8 +73,8 @@ public class ArrowController : MonoBehaviour {
 
 			renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, a);
 
-			tempAccumTime += Time.deltaTime;
-			float factorForDisplacement = Mathf.Clamp01(tempAccumTime / (duration / 4f));
+			swayAccumTime += Time.deltaTime;
+			float factorForDisplacement = Mathf.Clamp01(swayAccumTime / (duration / 4f));
 
 			// Moves a fixed share per frame, clamped so one half-sway ends on targetedDisplacement,
 			// e.g. duration 2 gives 0.5 s per half.
@@ -97,7 +97,7 @@ public class ArrowController : MonoBehaviour {
 			if(Mathf.Approximately(factorForDisplacement, 1.0f))
 			{	
 				count++;
-				tempAccumTime = 0f;
+				swayAccumTime = 0f;
 				targetedDisplacement *= -1;
 				oriPosX = transform.position.x;
 
@@ -112,13 +112,13 @@ public class ArrowController : MonoBehaviour {
 		else
 		{
 			float factor = Time.deltaTime / (duration / 2f);
-			float over_A = renderer.color.a - alphaDiff * factor;
+			float alpha = renderer.color.a - alphaDiff * factor;
 			// Capping at alphaDiff keeps alpha at or below the level reached by the end of the
 			// growth phase.
-			over_A = Mathf.Clamp(over_A, 0.0f, alphaDiff);
-			renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, over_A);
+			alpha = Mathf.Clamp(alpha, 0.0f, alphaDiff);
+			renderer.color = new Color(renderer.color.r, renderer.color.g, renderer.color.b, alpha);
 
-			if(Mathf.Approximately(over_A, 0.0f))
+			if(Mathf.Approximately(alpha, 0.0f))
 			{
 				Destroy(gameObject);
 			}

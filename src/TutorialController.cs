@@ -763,15 +763,15 @@ public class TutorialController : MonoBehaviour {
 		}
     }
 
-	IEnumerator FingerInstan(float delay, Vector3 vector3){
+	IEnumerator FingerInstan(float delay, Vector3 position){
 
 		yield return new WaitForSeconds (delay);
 
 		// Moving the hint finger 2 units along negative z sets it apart from the note it points
 		// at.
-		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
+		position = new Vector3(position.x, position.y, position.z - 2f);
 
-		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, position, Quaternion.identity); 
 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
@@ -779,13 +779,13 @@ public class TutorialController : MonoBehaviour {
 		yield return null;
 	}
 
-	IEnumerator FingerSlideRightInstan(float delay, Vector3 vector3){
+	IEnumerator FingerSlideRightInstan(float delay, Vector3 position){
 
 		yield return new WaitForSeconds (delay);
 
-		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
+		position = new Vector3(position.x, position.y, position.z - 2f);
 
-		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, position, Quaternion.identity); 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
 		obj.GetComponent<FingerHandler> ().fingerState = FingerHandler.FingerState.SlideRight;
@@ -793,13 +793,13 @@ public class TutorialController : MonoBehaviour {
 		yield return null;
 	}
 
-	IEnumerator FingerSlideLeftInstan(float delay, Vector3 vector3){
+	IEnumerator FingerSlideLeftInstan(float delay, Vector3 position){
 
 		yield return new WaitForSeconds (delay);
 
-		vector3 = new Vector3(vector3.x, vector3.y, vector3.z - 2f);
+		position = new Vector3(position.x, position.y, position.z - 2f);
 
-		GameObject obj = Instantiate (finger, vector3, Quaternion.identity); 
+		GameObject obj = Instantiate (finger, position, Quaternion.identity); 
 
 		obj.GetComponent<FingerHandler> ().duration = (float)duration / 2f;
 		obj.GetComponent<FingerHandler> ().fingerState = FingerHandler.FingerState.SlideLeft;
@@ -807,21 +807,21 @@ public class TutorialController : MonoBehaviour {
 		yield return null;
 	}
 
-    IEnumerator FingerHoldInstan(float delay, Vector3 vector3, float holdDur, GameObject ob)
+    IEnumerator FingerHoldInstan(float delay, Vector3 position, float holdDur, GameObject popUp)
     {
 
         yield return new WaitForSeconds(delay);
 
         // The hold hint sits 0.1 higher and only 1 unit back on z. It follows the touch point
         // child of the long note.
-        vector3 = new Vector3(vector3.x, vector3.y + 0.1f, vector3.z - 1f);
+        position = new Vector3(position.x, position.y + 0.1f, position.z - 1f);
 
-        GameObject obj = Instantiate(finger, vector3, Quaternion.identity);
+        GameObject obj = Instantiate(finger, position, Quaternion.identity);
 
         obj.GetComponent<FingerHandler>().duration = (float)duration / 2f;
         obj.GetComponent<FingerHandler>().fingerState = FingerHandler.FingerState.Hold;
         obj.GetComponent<FingerHandler>().holdDuration = holdDur;
-        obj.GetComponent<FingerHandler>().touchPoint = ob.transform.GetChild(1).GetChild(0).gameObject;
+        obj.GetComponent<FingerHandler>().touchPoint = popUp.transform.GetChild(1).GetChild(0).gameObject;
 
         yield return null;
     }
